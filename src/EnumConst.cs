@@ -159,3 +159,60 @@ public enum UITipId
     
 
 }
+/// <summary>
+/// buff的类型
+/// </summary>
+public enum BuffType
+{
+    doubleBullet,//双倍子弹
+    addFirePower,//增加火力
+    weakenVirus,//削弱病毒
+    increaseVirus,//病毒加速
+    moreCoin,//双倍金币
+}
+/// <summary>
+/// 边界的方向
+/// </summary>
+public enum BoundaryType
+{
+    Left,
+    Right,
+    Top,
+    Down,
+}
+/// <summary>
+/// 背景音乐的类型
+/// </summary>
+public enum BgMusicType
+{
+    main,//主界面
+    play,//游戏中
+}
+/// <summary>
+/// The number goes to the Android side; the rewarded ones come back as the EventCode of the same
+/// number, so DateGoldEarning to ResultLuckyTurnTable keep 1 to 4.
+/// </summary>
+public enum AdLocation
+{
+    DateGoldEarning = 1,//每日金币收入
+    Revive,//复活
+    ResultThirdAward,//结算三倍奖励
+    ResultLuckyTurnTable,//结算转盘
+    Result,//结算插屏
+    Quit,//退出
+    PlayingBanner,//游戏中banner
+    QuitPlayBanner,//退出游戏banner
+}
+/// <summary>
+/// 主界面的三个设置按钮
+/// </summary>
+public enum ButtonSetType
+{
+    PlaneFire,//火力设置
+    SubPlane,//辅机设置
+    GoldValue,//金币收益设置
+}
+public enum EaseType
+{
+    linear,
+}

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DataStructures;
-using Debugger;
 
 /// <summary>
 /// Must wake before PlayerDataMgr.Instance is first used, because that constructor reads

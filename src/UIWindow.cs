@@ -3,46 +3,6 @@ using UnityEngine;
 using Params;
 
 /// <summary>
-/// Windows are mutually exclusive; ChangeWindow shows one and hides the rest.
-/// </summary>
-public enum UIWindowID
-{
-    cold,
-    Cover,
-    Select,
-    Play,
-    Main,
-    Result,
-}
-public enum UITipId
-{
-    playgame,//play界面tip
-    WeharMask,
-    Eat,
-    AllVirus,
-}
-public enum UIDlgId
-{
-    Jewel,
-    Mask,
-    musicDlg,
-    ExitGame,
-    RedPacketDlg,
-    TichengNotEnoughDlg,
-    DailyTask,
-    ScreenBroadCast,
-    GiftBag,
-    GiftSuccessDlg,
-    GetGift,
-    measureProgressDlg,
-    StrongHoldDlg,
-    SettingDlg,
-    AboutUsDlg,
-    RemoveAd,
-    ProphetDlg
-}
-
-/// <summary>
 /// Central manager for windows, dialogs and tips, all filled from inspector arrays.
 /// </summary>
 public class UIMgr : MonoBehaviour
