@@ -60,6 +60,16 @@ namespace UnityEngine
             return Clone(original, null, position, rotation);
         }
 
+        /// <summary>The components of that type on active objects.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            var list = new List<T>();
+            foreach (GameObject go in Engine.objects)
+                if (go.activeInHierarchy)
+                    list.AddRange(go.GetComponents<T>());
+            return list.ToArray();
+        }
+
         /// <summary>Takes effect at the end of the frame, after OnDisable.</summary>
         public static void Destroy(GameObject obj)
         {
