@@ -388,28 +388,21 @@ public class Player : MonoBehaviour
         //子弹集 前后结束
         Vector3 _positionDistanceEnd = fireOrgPos.position;
         bool _isMiddle = _bulletArray % 2 == 0 ? true : false;
+        // For an even count, both rows move left by half their spacing once, so the group is
+        // centred on the plane as an odd one is.
+        if (_isMiddle)
+        {
+            //子弹个数为偶数
+            _startPos.x = _startPos.x - startSpacing / 2;
+            _fireOrgPosDistance.x = _fireOrgPosDistance.x - endSpacing / 2;
+        }
         //生成子弹组中的子弹
         for (int i = 0; i < _bulletArray; i++)
         {
-
-            // For an even count, the start x moves left by half a spacing on each pass, so later
-            // bullets drift further left.
-            if (_isMiddle)
-            {
-                //子弹个数为偶数
-                _startPos.x = _startPos.x - startSpacing / 2;
-                _fireOrgPosSpacing.x = _startPos.x + startSpacing * i;
-                _fireOrgPosDistance.x = _fireOrgPosDistance.x - startSpacing;
-                // Each bullet spawns on the tight startSpacing row and is given a target on the
-                // wider endSpacing row, so the group fans out.
-                _positionDistanceEnd.x = _fireOrgPosDistance.x + endSpacing * i;
-            }
-            else
-            {
-                //子弹个数为奇数
-                _fireOrgPosSpacing.x = _startPos.x + startSpacing * i;
-                _positionDistanceEnd.x = _fireOrgPosDistance.x + endSpacing * i;
-            }
+            // Each bullet spawns on the tight startSpacing row and is given a target on the
+            // wider endSpacing row, so the group fans out.
+            _fireOrgPosSpacing.x = _startPos.x + startSpacing * i;
+            _positionDistanceEnd.x = _fireOrgPosDistance.x + endSpacing * i;
             GameObject _go = Instantiate(bullet, _fireOrgPosSpacing, Quaternion.identity);
             _go.transform.SetParent(_bulletGroup.transform);
             Rigidbody _goRigidbody = _go.GetComponent<Rigidbody>();
@@ -719,9 +712,11 @@ public class Player : MonoBehaviour
         isMoreCoin = true;
         moreCoinBuffTimer = 5;
         GameMgr.Instance.CoinBuff = 2;
-        // Entries are added on every pickup without checking for duplicates, so the list can hold
-        // repeats.
-        _curBuffList.Add(BuffType.moreCoin);
+        // The list check keeps a single entry, so ending the buff removes it for good.
+        bool isHave = false;
+        for (int i = 0; i < _curBuffList.Count; i++) { if (_curBuffList[i] == BuffType.moreCoin) { isHave = true; } }
+        if (!isHave)
+            _curBuffList.Add(BuffType.moreCoin);
         PlayWindow.Instance.BuffShow(BuffType.moreCoin);
     }
 

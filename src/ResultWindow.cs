@@ -96,6 +96,7 @@ public class ResultWindow : MonoBehaviour
     public void Btn_OnReturnMainClick()
     {
         Debug.LogError("返回主界面...........");
+        ReturnMainWindow();
     }
     public void Btn_OnLuckyWindowShowClick()
     {

@@ -21,9 +21,14 @@ public class UIWindowMount : AbstractUIWindow
         };
     }
 
+    void Awake()
+    {
+        _instance = this;
+    }
+
     public static void Mount(UIWindowID s, NewUIWindow w)
     {
-        // Uses the static _instance, which must be set before Mount or ChangeWindows is called.
+        // Uses the static _instance, set when the mount wakes.
         _instance.MountWindow(s, w);
     }
 
