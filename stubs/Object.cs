@@ -9,8 +9,21 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string mName;
         internal bool destroyed;
+
+        /// <summary>A component's name is its object's.</summary>
+        public string name
+        {
+            get { return this is Component ? ((Component)this).gameObject.name : mName; }
+            set
+            {
+                if (this is Component)
+                    ((Component)this).gameObject.name = value;
+                else
+                    mName = value;
+            }
+        }
 
         static bool IsNull(Object o)
         {
