@@ -64,8 +64,7 @@ namespace UnityEngine
 
         public static GameObject Instantiate(GameObject original, Transform parent)
         {
-            GameObject go = Clone(original, parent, Vector3.zero, Quaternion.identity);
-            return go;
+            return Clone(original, parent, Vector3.zero, Quaternion.identity);
         }
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)

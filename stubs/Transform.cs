@@ -90,7 +90,6 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return mParent == null ? localRotation : Quaternion.Euler(mParent.eulerAngles + localEulerAngles); }
-            set { eulerAngles = value.eulerAngles; }
         }
 
         /// <summary>World up: (0, 1, 0) turned by z, then x, then y, as Unity orders Euler angles.</summary>
