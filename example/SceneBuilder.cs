@@ -266,7 +266,6 @@ public static class SceneBuilder
         main._jewelText = Txt(mainGo, "_jewelText");
         GameObject title = Go("title", mainGo);
         UITweenPosition titleTween = title.AddComponent<UITweenPosition>();
-        titleTween.tweenTarget = title.transform;
         titleTween.from = new Vector3(0, 1000, 0);
         titleTween.to = new Vector3(0, 800, 0);
         titleTween.animationCurve = linear;
@@ -399,7 +398,6 @@ public static class SceneBuilder
         NewUIDlg settingD = Dlg(uiGo, "SettingDlg", UIDlgId.SettingDlg);
         GameObject settingGo = settingD.gameObject;
         UITweenScale pop = settingGo.AddComponent<UITweenScale>();
-        pop.tweenTarget = settingGo.transform;
         pop.from = new Vector3(0.5f, 0.5f, 1);
         pop.to = Vector3.one;
         pop.animationCurve = linear;

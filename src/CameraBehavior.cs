@@ -87,9 +87,9 @@ public class CameraBehavior : MonoBehaviour {
     {
         float start =  _vignette.intensity;
         float end = endV;
-        // The duration is the intensity gap over speed. Going from 7.12 to 3 at speed 10 takes
-        // 0.412 s.
-        float movePeriod = (start - end) / speed;
+        // The duration is the intensity gap over speed, either way. Going from 7.12 to 3 at speed
+        // 10 takes 0.412 s.
+        float movePeriod = Mathf.Abs(start - end) / speed;
         float moveTimer = 0f;
 
         while (moveTimer < movePeriod)

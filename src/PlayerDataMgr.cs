@@ -129,9 +129,8 @@ public class PlayerDataMgr
     /// </summary>
     public void LevelUpCurGroupBulletLevelProgress()
     {
-        // The guard uses >, so progress equal to the max still gets 5 more. For example, with a
-        // max of 20, progress goes from 20 to 25.
-        if (_curGroupBulletLevel.groupBulletLevelProgress > GetCurMaxGroupBulletLevelProgress())
+        // Progress that has reached the max gets no more.
+        if (_curGroupBulletLevel.groupBulletLevelProgress >= GetCurMaxGroupBulletLevelProgress())
         {
             return;
         }
@@ -146,9 +145,8 @@ public class PlayerDataMgr
     /// </summary>
     public void LevelUpGroupBulletLevel()
     {
-        // Only a level strictly above MaxGroupBulletNumLevel is refused, while FullLevel reports
-        // the cap with >=.
-        if (_curGroupBulletLevel.groupBulletLevel > _attributesConfig.MaxGroupBulletNumLevel)
+        // A level at MaxGroupBulletNumLevel is refused, the same cap FullLevel reports.
+        if (_curGroupBulletLevel.groupBulletLevel >= _attributesConfig.MaxGroupBulletNumLevel)
         {
             return;
         }
@@ -203,7 +201,7 @@ public class PlayerDataMgr
     /// </summary>
     public void LevelUpFirePowerLevelProgress()
     {
-        if (_curFirePowerLevel.firePowerLevelProgress > GetCurMaxFirePowerLevelProgress())
+        if (_curFirePowerLevel.firePowerLevelProgress >= GetCurMaxFirePowerLevelProgress())
         {
             return;
         }
@@ -274,7 +272,7 @@ public class PlayerDataMgr
     public bool IsEnoughCoinLevelUp(out bool flag)
     {
         flag = false;
-        if (LevelUpFirePowerGold() >= GoldMgr.Instance.GetCoin || LevelUpGroupBulletGold() >= GoldMgr.Instance.GetCoin)
+        if (GoldMgr.Instance.GetCoin >= LevelUpFirePowerGold() || GoldMgr.Instance.GetCoin >= LevelUpGroupBulletGold())
         {
             flag = true;
         }

@@ -115,7 +115,7 @@ public class SceneControl
         _sceneVirus--;
         if (_sceneVirus <= 0)
         {
-            return false;
+            return true;
         }
         return false;
 

@@ -13,7 +13,7 @@ public class UITweenScale : MonoBehaviour
     public float duration = 0.2f;
 
     // Use this for initialization
-    void Start()
+    void Awake()
     {
         if (tweenTarget == null)
         {

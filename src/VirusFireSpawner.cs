@@ -60,6 +60,8 @@ public class VirusSpawner : MonoBehaviour
 
 	private float z;
 
+	private int actualLevel;
+
 
 	private VirusSpeedStruct _virusSpeedStruct;
 
@@ -138,7 +140,7 @@ public class VirusSpawner : MonoBehaviour
 	/// </summary>
 	void UpdateFireNextVirus ()
 	{
-		if (curSceneVirusNum <= _stageVirusConfig.GetStageInfo (GetRealLevel (SceneControl.Instance.CurLevel)).nextGroupCondition) {
+		if (curSceneVirusNum <= _stageVirusConfig.GetStageInfo (actualLevel).nextGroupCondition) {
 			EnterNextGroups ();
 			if (_curGroups >= virusGroups.Count) {
 				return;
@@ -175,7 +177,7 @@ public class VirusSpawner : MonoBehaviour
 
 	public void InitData ()
 	{		
-		int actualLevel = GetRealLevel(SceneControl.Instance.CurLevel);
+		actualLevel = GetRealLevel(SceneControl.Instance.CurLevel);
 		_virusSpeedStruct = _stageVirusConfig.GetStageInfo (actualLevel).virusSpeed;
 
 		//生成buff

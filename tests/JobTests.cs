@@ -55,10 +55,12 @@ public class JobTests : GameTest
     {
         PlayerPrefs.SetInt("Key_Gold", 80);
         Run(1);
+        Assert.True(PlayerDataMgr.Instance.IsEnoughCoinLevelUp(out _));
         Click("Main", "Btn_OnPlaneFireSetClick");
         Click("setMessageGo", "Btn_OnAddShootVelocityClick");
         Assert.Equal("2,0,0", PlayerPrefs.GetString("Key_CurMixGroupBulletLevel"));
         Assert.Equal(30, PlayerPrefs.GetInt("Key_Gold"));
+        Assert.False(PlayerDataMgr.Instance.IsEnoughCoinLevelUp(out _));
         Assert.Equal("(LV2)", Shown(Main + "setMessageGo/ShootVelocity/_levelText"));
         Click("setMessageGo", "Btn_OnAddShootVelocityClick");
         Assert.Equal(2, PlayerDataMgr.Instance.CurGroupBulletLevel.groupBulletLevel);

@@ -121,6 +121,9 @@ public class MoreJobTests : GameTest
         Assert.True(vignette.intensity < 7.12f && vignette.intensity > 3f);
         Run(0.3f);
         Assert.Equal(3f, vignette.intensity);
+        CameraBehavior.Instance.BackMainWindow();
+        Run(0.5f);
+        Assert.Equal(7.12f, vignette.intensity);
 
         Camera camera = Camera.main;
         Assert.True(Play(() => camera.rect.x != 0 || camera.rect.y != 0, 10));

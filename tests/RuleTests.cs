@@ -170,6 +170,22 @@ public class RuleTests : GameTest
         StartLevel();
         Assert.Equal("30", Shown("sceneStart/UIMgr/Playing/_levelText_2"));
         Assert.Single(All<Virus>());
+
+        // Later waves follow the threshold of the stage that was drawn at the start.
+        VirusSpawner spawner = VirusSpawner.Instance;
+        int stage = Enumerable.Range(1, 21).Single(i => Launch.Instance._configStage.GetConfigStageInfo(i).list == spawner.virusGroups);
+        int condition = Launch.Instance._stageVirusConfig.GetStageInfo(stage).nextGroupCondition;
+        int live = 1, waves = 1;
+        foreach (VirusType type in new[] { VirusType.Red, VirusType.Red, VirusType.Yellow, VirusType.Red, VirusType.Yellow, VirusType.Yellow })
+        {
+            int before = All<Virus>().Length;
+            spawner.Spawner_broken(type, Vector3.zero);
+            live += type == VirusType.Red ? 1 : -1;
+            bool fired = All<Virus>().Length - before > (type == VirusType.Red ? 2 : 0);
+            Assert.Equal(live <= condition && waves < spawner.virusGroups.Count, fired);
+            if (fired)
+                live += spawner.virusGroups[waves++].viruslistid.Count;
+        }
     }
 
     [Fact]
