@@ -56,6 +56,12 @@ public class LuckyPanal : MonoBehaviour
 
     public void StartAction()
     {
+        // No second ad or spin while the wheel turns.
+        if (isTurnAround)
+        {
+            return;
+        }
+
         AdControl.Instance.ShowAd(AdLocation.ResultLuckyTurnTable, null);
     }
 

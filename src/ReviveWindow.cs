@@ -81,10 +81,9 @@ public class ReviveWindow : MonoBehaviour {
         {
             _curTimes -= Time.deltaTime;
             _reviveOOImage.fillAmount = _curTimes / _CDTimes;
-            yield return new WaitForSeconds(Time.deltaTime);
+            yield return null;
         }
-        // Also runs after a skip, so the explosion and result can fire twice if skip was pressed
-        // earlier and the window is still active.
+        // Also runs after a skip; ExplosionAndResult then does nothing a second time.
         ExplosionAndResult();
     }
     /// <summary>
@@ -113,6 +112,11 @@ public class ReviveWindow : MonoBehaviour {
     /// </summary>
     private void ExplosionAndResult()
     {
+        // The hidden revive button marks that the explosion already ran.
+        if (!_btnReviveGo.activeSelf)
+        {
+            return;
+        }
         _reviveOOImage.fillAmount = 1;
         // Hides the revive button so it cannot be pressed during the one-second delay before the
         // result window.

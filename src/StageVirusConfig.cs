@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 [Serializable]
 public class VirusSpeedStruct
@@ -32,7 +33,7 @@ public class StageVirusInfo
             obName = list[1],
             virusGroupTypeIDs = (Common.ParseCommaString(list[2])),
             virusSpeed = (ParseStringSpecial(list[3])),
-            buffProbability = (float.Parse(list[4])),
+            buffProbability = (float.Parse(list[4], CultureInfo.InvariantCulture)),
             nextGroupCondition = int.Parse(list[5]),
             buffGroupNum = (Common.ParseCommaString(list[6]))
         };
@@ -52,8 +53,8 @@ public class StageVirusInfo
         {
             Debug.LogError("StageVirusConfig 表格_配置错误，请检查！ 错误: f_virusSpeed " );
         }
-        t.speed = float.Parse(parlens[0]);
-        t.Interval = float.Parse(parlens[1]);
+        t.speed = float.Parse(parlens[0], CultureInfo.InvariantCulture);
+        t.Interval = float.Parse(parlens[1], CultureInfo.InvariantCulture);
         return t;
     }
 
