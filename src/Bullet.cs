@@ -7,9 +7,9 @@ using UnityEngine;
 /// </summary>
 public class Bullet : MonoBehaviour
 {
-    [HeaderAttribute("增加火力")]
+    [Header("增加火力")]
     public Material _addFirePowerMT;
-    [HeaderAttribute("更多金币")]
+    [Header("更多金币")]
     public Material _moreCoinMT;
 
     public GameObject ps_cyan;
@@ -26,7 +26,7 @@ public class Bullet : MonoBehaviour
     //currentMaterials
     List<Material> _curMat = new List<Material>();
 
-    [HeaderAttribute("移动速度")]
+    [Header("移动速度")]
     public float MoveSpeed = 1f;
 
     float moveTimer;

@@ -27,7 +27,7 @@ public class CameraBehavior : MonoBehaviour {
 
     float VibrationTimer = 0;
     bool IsVibrating = false;
-    [HeaderAttribute("相机震动基准数值")]
+    [Header("相机震动基准数值")]
     public float BaseVibrateAmplitude = 0.01f;
     float CurrentVibrateCoeff = 1f;
 

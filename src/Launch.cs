@@ -10,9 +10,9 @@ public class Launch : MonoBehaviour
 {
     public static Launch Instance;
 
-    [HeaderAttribute("是否开启测试路段")]
+    [Header("是否开启测试路段")]
     public bool isOpen;
-    [HeaderAttribute("测试路段index")]
+    [Header("测试路段index")]
     public int index;
 
     public VirusTypeConfig _virusTypeConfig;

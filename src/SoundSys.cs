@@ -19,26 +19,26 @@ public class SoundSys : MonoBehaviour
 {
     public static SoundSys Instance;
 
-    [HeaderAttribute("死亡音效")]
+    [Header("死亡音效")]
     public AudioClipStruct dieClip;
-    [HeaderAttribute("发射子弹")]
+    [Header("发射子弹")]
     public AudioClipStruct shootClip;
-    [HeaderAttribute("击中病毒")]
+    [Header("击中病毒")]
     public AudioClipStruct hitClip;
-    [HeaderAttribute("分裂/消灭")]
+    [Header("分裂/消灭")]
     public AudioClipStruct brokenClip;
-    [HeaderAttribute("金币")]
+    [Header("金币")]
     public AudioClipStruct coinClip;
-    [HeaderAttribute("吃到buff")]
+    [Header("吃到buff")]
     public AudioClipStruct eatBuff;
-    [HeaderAttribute("飞机爆炸")]
+    [Header("飞机爆炸")]
     public AudioClipStruct aircraftBroken;
-    [HeaderAttribute("升级音效")]
+    [Header("升级音效")]
     public AudioClipStruct levelUp;
 
-    [HeaderAttribute("背景音乐AudioSource")]
+    [Header("背景音乐AudioSource")]
     public AudioSource _bgAudioSource;
-    [HeaderAttribute("背景音乐")]
+    [Header("背景音乐")]
     public AudioClipStruct mainbgm;
     public AudioClipStruct playbgm;
 
