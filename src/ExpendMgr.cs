@@ -12,10 +12,6 @@ public class ExpendMgr
         }
     }
 
-    public ExpendMgr()
-    {
-    }
-
     /// <summary>
     /// Calls cb at once with whether GoldMgr.SpendGold succeeded. cb must not be null.
     /// </summary>

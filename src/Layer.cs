@@ -7,8 +7,4 @@ public class Layer
     public static int Virus = 9;
     public static int player = 10;
     public static int Buff = 11;
-
-    public Layer()
-    {
-    }
 }

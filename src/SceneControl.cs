@@ -22,10 +22,6 @@ public class SceneControl
     private int _sceneOrgVirus;
     private int _sceneVirus;
 
-    public SceneControl()
-    {
-    }
-
     public static SceneControl Instance
     {
         get

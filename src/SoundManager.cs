@@ -39,10 +39,6 @@ public class SoundManager  {
     private readonly string Key_SoundEffectStatus = "Key_SoundEffectStatus";
     private readonly string Key_VibrateStatus = "Key_VibrateStatus";
 
-    public SoundManager()
-    {
-    }
-
     public void InitData()
     {
         int isOpenBgMusic = PlayerPrefs.GetInt(Key_BGMusicStatus, 1);
