@@ -76,7 +76,7 @@ public class BezierMove : MonoBehaviour
 		linePointList = new List<Vector3> ();
 		// pointCount+1 samples include both endpoints, with t running from 0 to 1.
 		for (int i = 0; i < pointCount + 1; i++) {
-			var tempValue = Bezier (from, skewing, to, (float)i / (float)pointCount);
+			var tempValue = Bezier (from, skewing, to, (float)i / pointCount);
 			linePointList.Add (tempValue);
 		}
 	}

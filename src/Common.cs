@@ -29,14 +29,14 @@ public class Common {
         } else if (number < baseNumStr[2]) {
             // 1500 becomes 1.5, then "1.5K". N1 rounds to one decimal and uses the current
             // culture's separators.
-            float numDiv = (float)number / (float)baseNumStr[1];
+            float numDiv = (float)number / baseNumStr[1];
             str = string.Format("{0:N1}", numDiv) + "K";
         } else if (number < baseNumStr[3]) {
-            float numDiv = (float)number / (float)baseNumStr[2];
+            float numDiv = (float)number / baseNumStr[2];
             str = string.Format("{0:N1}", numDiv) + "M";
         } else {
             // int tops out near 2.1 billion, so "B" values never exceed "2.1B".
-            float numDiv = (float)number / (float)baseNumStr[3];
+            float numDiv = (float)number / baseNumStr[3];
             str = string.Format("{0:N1}", numDiv) + "B";
         }
         return str;

@@ -217,7 +217,7 @@ public class FreeGoldShow : MonoBehaviour
         yield return StartCoroutine(CreateJewelAnimator());
         // Paid after the coin animation; the saved time is then reset so accrual restarts from
         // this claim.
-        GoldMgr.Instance.AddGold((_curGoldNum * mul));
+        GoldMgr.Instance.AddGold(_curGoldNum * mul);
         PlayerPrefs.SetString(Key_GoldEaringDayValue, DateTime.Now.ToString());
         _curGoldNum = 0;
         _dayCurTime = 0;

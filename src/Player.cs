@@ -312,10 +312,9 @@ public class Player : MonoBehaviour
     {
         // The parameter end shadows the field end. The lerp eases yaw toward the target by speed *
         // deltaTime per frame, roughly 0.16 of the gap at 60 fps.
-        float start = end;
         float current = flyMode.transform.eulerAngles.y;
         Vector3 transEA = flyMode.transform.eulerAngles;
-        transEA.y = Mathf.Lerp(current, start, speed * Time.deltaTime);
+        transEA.y = Mathf.Lerp(current, end, speed * Time.deltaTime);
         flyMode.transform.eulerAngles = transEA;
     }
 
@@ -333,10 +332,8 @@ public class Player : MonoBehaviour
             _vec3TargetWorldSpace = camera.ScreenToWorldPoint(_vec3MouseScreenSpace) + _vec3Offset;
 
             // Limits the plane to x in -6.5..6.5 and y in -11..12 world units.
-            float _x = Mathf.Clamp(_vec3TargetWorldSpace.x, -6.5f, 6.5f);
-            float _y = Mathf.Clamp(_vec3TargetWorldSpace.y, -11f, 12f);
-            _vec3TargetWorldSpace.x = _x;
-            _vec3TargetWorldSpace.y = _y;
+            _vec3TargetWorldSpace.x = Mathf.Clamp(_vec3TargetWorldSpace.x, -6.5f, 6.5f);
+            _vec3TargetWorldSpace.y = Mathf.Clamp(_vec3TargetWorldSpace.y, -11f, 12f);
             _trans.position = _vec3TargetWorldSpace;
             yield return new WaitForFixedUpdate();
         }
@@ -463,7 +460,7 @@ public class Player : MonoBehaviour
     {
         isInvincible = true;
         invincibleTimer = 3f;
-        GameObject go = Instantiate(reviveEffectGo, flyMode.transform) as GameObject;
+        GameObject go = Instantiate(reviveEffectGo, flyMode.transform);
         go.transform.localPosition = Vector3.zero;
         // The shield effect destroys itself when invincibility ends.
         go.GetComponent<DieTimer>().SecondsToDie = invincibleTimer;
@@ -802,7 +799,7 @@ public class Player : MonoBehaviour
     public void PlayExplosionEffect()
     {
         SoundSys.Instance.PlaySoundByType(SoundType.aircraftBroken, 1.0f, 1.0f);
-        GameObject go = Instantiate(explosionEffectGo, transform) as GameObject;
+        GameObject go = Instantiate(explosionEffectGo, transform);
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;
         go.SetActive(true);

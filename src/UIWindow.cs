@@ -72,8 +72,7 @@ public class UIMgr : MonoBehaviour
         //==============================================================================
         for (int i = 0; i < uiWindows.Length; i++)
         {
-            NewUIWindow tmp = null;
-            tmp = uiWindows[i];
+            NewUIWindow tmp = uiWindows[i];
             UIWindowID id = tmp.window;
             // If two entries share an id, the first one wins and later duplicates are ignored.
             if (!_dicWindow.TryGetValue(id, out tmp))
@@ -84,8 +83,7 @@ public class UIMgr : MonoBehaviour
         //==============================================================================
         for (int i = 0; i < uiTips.Length; i++)
         {
-            NewUITip tmp = null;
-            tmp = uiTips[i];
+            NewUITip tmp = uiTips[i];
             UITipId id = tmp.tip;
             if (!_dicTip.TryGetValue(id, out tmp))
             {
@@ -95,8 +93,7 @@ public class UIMgr : MonoBehaviour
         //==============================================================================
         for (int i = 0; i < uiDlgs.Length; i++)
         {
-            NewUIDlg tmp = null;
-            tmp = uiDlgs[i];
+            NewUIDlg tmp = uiDlgs[i];
             UIDlgId id = tmp.dlg;
             if (!_dicDlg.TryGetValue(id, out tmp))
             {

@@ -232,7 +232,7 @@ public class Virus : MonoBehaviour
 
 	void HieEffect ()
 	{
-		GameObject effect = Instantiate (hitEffect, _effectPos, Quaternion.identity);
+		Instantiate (hitEffect, _effectPos, Quaternion.identity);
 	}
 
 
@@ -260,7 +260,7 @@ public class Virus : MonoBehaviour
 			//病毒生成
 			VirusSpawner.Instance.Spawner_broken (_virusType, transform.position);
 
-			GameObject effect = Instantiate (brokenEffect [UnityEngine.Random.Range (0, brokenEffect.Length)], transform.position + Vector3.back * 3, Quaternion.identity);
+			Instantiate (brokenEffect [UnityEngine.Random.Range (0, brokenEffect.Length)], transform.position + Vector3.back * 3, Quaternion.identity);
 			SoundSys.Instance.PlaySoundByType (SoundType.eatCoin, 1, 1);
 			if (isOrgVirus) {
 				SceneControl.Instance.ChangeSceneOrgVirus (-1);

@@ -112,7 +112,7 @@ public class VirusSpawner : MonoBehaviour
 	{
 		// This is the fraction of viruses still left to clear. sceneVirusTotalNum comes from stage
 		// config, and a zero value gives NaN or infinity.
-		return (float)showCurNum / (float)sceneVirusTotalNum;
+		return (float)showCurNum / sceneVirusTotalNum;
 	}
 
 	void EnterNextGroups ()
@@ -129,8 +129,6 @@ public class VirusSpawner : MonoBehaviour
     /// <param name="stageId"></param>
 	public void GenerateVirusGroupData (int stageId)
 	{
-		var virusGroupTypeList = _stageVirusConfig.GetStageInfo (stageId).virusGroupTypeIDs;
-
 		virusGroups = _configStage.GetConfigStageInfo(stageId).list;
 	}
 
@@ -438,11 +436,9 @@ public class VirusSpawner : MonoBehaviour
 	List<int> RandomNumber (int min, int max, int num)
 	{
 		var hashSet = new HashSet<int> ();
-		int loopTimes = 0;
 		// If num exceeds max-min, this loop never ends, because the distinct values run out.
 		while (hashSet.Count < num) {
 			hashSet.Add (UnityEngine.Random.Range (min, max));
-			loopTimes++;
 		}
 
 		List<int> list = new List<int> ();
