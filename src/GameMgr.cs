@@ -27,8 +27,8 @@ public class GameMgr : MonoBehaviour
     {
         // For example, if GoldValueAddNum(1) returns 5 and CoinBuff is 2, this adds 10 to both the
         // run and the total.
-        int adNum = _coinBuff * PlayerDataMgr.Instance.GoldValueAddNum(1);
-        SceneControl.Instance.AddGold (adNum);
+        int addNum = _coinBuff * PlayerDataMgr.Instance.GoldValueAddNum(1);
+        SceneControl.Instance.AddGold (addNum);
     }
 
     private void Awake()

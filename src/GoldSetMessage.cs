@@ -47,14 +47,14 @@ public class GoldSetMessage : MonoBehaviour
     private void Refresh()
     {
         int curGold = GoldMgr.Instance.GetCoin;
-        int valueGoldVaOne = PlayerDataMgr.Instance.LevelUpGoldValueGold(1);
+        int valueGoldValueOne = PlayerDataMgr.Instance.LevelUpGoldValueGold(1);
         int valueGoldValueTwo = PlayerDataMgr.Instance.LevelUpGoldValueGold(2);
 
         _goldValueLevel.text = "(LV" + PlayerDataMgr.Instance.CurGoldValueLevel.goldValueLevel + ")"; //当前等级
         _goldValueCoin.text = Common.NumberConversion(PlayerDataMgr.Instance.GoldValueAddNum(1)); //当前收益
         _goldValueExpend.text = Common.NumberConversion(PlayerDataMgr.Instance.LevelUpGoldValueGold(1));
         // Button lights only when the player can afford the next upgrade.
-        _goldValueImage.sprite = (curGold >= valueGoldVaOne) ? _lightingSprite : _hintSprite;
+        _goldValueImage.sprite = (curGold >= valueGoldValueOne) ? _lightingSprite : _hintSprite;
 
         _goldEarningLevel.text = "(LV" + PlayerDataMgr.Instance.CurGoldValueLevel.goldEarningLevel + ")"; //当前等级
         _goldEarningCoin.text = Common.NumberConversion(PlayerDataMgr.Instance.GoldValueAddNum(2)); //当前收益
@@ -67,11 +67,11 @@ public class GoldSetMessage : MonoBehaviour
 
     public void Btn_OnLevelUpGoldValueClick()
     {
-        int stageCure = PlayerDataMgr.Instance.LevelUpGoldValueGold(1);
+        int needCoinNum = PlayerDataMgr.Instance.LevelUpGoldValueGold(1);
         // Refresh runs inside the callback so the panel shows the new level and balance only after
         // the purchase result is known.
         ExpendMgr.Instance.Buy(
-            stageCure,
+            needCoinNum,
             isSuccess =>
             {
                 if (isSuccess)
@@ -87,10 +87,10 @@ public class GoldSetMessage : MonoBehaviour
 
     public void Btn_OnLevelUpGoldEarningClick()
     {
-        int stageCure = PlayerDataMgr.Instance.LevelUpGoldValueGold(2);
+        int needCoinNum = PlayerDataMgr.Instance.LevelUpGoldValueGold(2);
         // Same flow as the coin-value upgrade, for daily earnings.
         ExpendMgr.Instance.Buy(
-            stageCure,
+            needCoinNum,
             isSuccess =>
             {
                 if (isSuccess)

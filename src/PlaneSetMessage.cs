@@ -62,11 +62,11 @@ public class PlaneSetMessage : MonoBehaviour
                 fireSet[i]._barImage.fillAmount = progress;
                 fireSet[i]._percentText.text = (int) (progress * 100) + "%";
 
-                int stageCure = PlayerDataMgr.Instance.LevelUpGroupBulletGold();
-                fireSet[i]._jewelNumText.text = Common.NumberConversion(stageCure);
+                int needCoinNum = PlayerDataMgr.Instance.LevelUpGroupBulletGold();
+                fireSet[i]._jewelNumText.text = Common.NumberConversion(needCoinNum);
 
                 int curGold = GoldMgr.Instance.GetCoin;
-                fireSet[i]._anniuGo.sprite = (curGold >= stageCure) ? _lightingSprite : _hintSprite;
+                fireSet[i]._anniuGo.sprite = (curGold >= needCoinNum) ? _lightingSprite : _hintSprite;
                 // The cost is hidden at full level, since no further firing-rate upgrade is sold.
                 fireSet[i]._jewelNumText.gameObject.SetActive(!PlayerDataMgr.Instance.FullLevel());
                 fireSet[i]._numText.text = Common.NumberConversion(PlayerDataMgr.Instance.CurGroupBulletNum());
@@ -82,11 +82,11 @@ public class PlaneSetMessage : MonoBehaviour
                 fireSet[i]._barImage.fillAmount = progress;
                 fireSet[i]._percentText.text = (int) (progress * 100) + "%";
 
-                int stageCure = PlayerDataMgr.Instance.LevelUpFirePowerGold();
-                fireSet[i]._jewelNumText.text = Common.NumberConversion(stageCure);
+                int needCoinNum = PlayerDataMgr.Instance.LevelUpFirePowerGold();
+                fireSet[i]._jewelNumText.text = Common.NumberConversion(needCoinNum);
 
                 int curGold = GoldMgr.Instance.GetCoin;
-                fireSet[i]._anniuGo.sprite = (curGold >= stageCure) ? _lightingSprite : _hintSprite;
+                fireSet[i]._anniuGo.sprite = (curGold >= needCoinNum) ? _lightingSprite : _hintSprite;
                 fireSet[i]._numText.text = Common.NumberConversion(PlayerDataMgr.Instance.CurFirePowerNum());
             }
         }
@@ -108,9 +108,9 @@ public class PlaneSetMessage : MonoBehaviour
             return;
         }
 
-        int stageCure = PlayerDataMgr.Instance.LevelUpGroupBulletGold();
+        int needCoinNum = PlayerDataMgr.Instance.LevelUpGroupBulletGold();
         ExpendMgr.Instance.Buy(
-            stageCure,
+            needCoinNum,
             isSuccess =>
             {
                 if (isSuccess)
@@ -131,9 +131,9 @@ public class PlaneSetMessage : MonoBehaviour
     /// </summary>
     public void Btn_OnAddShootFireClick()
     {
-        int stageCure = PlayerDataMgr.Instance.LevelUpFirePowerGold();
+        int needCoinNum = PlayerDataMgr.Instance.LevelUpFirePowerGold();
         ExpendMgr.Instance.Buy(
-            stageCure,
+            needCoinNum,
             isSuccess =>
             {
                 if (isSuccess)

@@ -178,11 +178,11 @@ public class SoundSys : MonoBehaviour
         }
         if (!isFind)
         {
-            AudioSource asss = gameObject.AddComponent<AudioSource>();
-            listAudioSource.Add(asss);
-            asss.PlayOneShot(clip);
-            asss.pitch = pitch;
-            asss.volume = volume;
+            AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+            listAudioSource.Add(audioSource);
+            audioSource.PlayOneShot(clip);
+            audioSource.pitch = pitch;
+            audioSource.volume = volume;
 
         }
 

@@ -48,13 +48,13 @@ public class StageVirusInfo
         VirusSpeedStruct t = new VirusSpeedStruct();
         // Splitting on both comma and space with RemoveEmptyEntries turns "1.5, 0.8" into two
         // parts, not three.
-        string[] parlens = str.Split(new char[] { ',' ,' '}, StringSplitOptions.RemoveEmptyEntries);
-        if (parlens.Length != 2)
+        string[] strs = str.Split(new char[] { ',' ,' '}, StringSplitOptions.RemoveEmptyEntries);
+        if (strs.Length != 2)
         {
             Debug.LogError("StageVirusConfig 表格_配置错误，请检查！ 错误: f_virusSpeed " );
         }
-        t.speed = float.Parse(parlens[0], CultureInfo.InvariantCulture);
-        t.Interval = float.Parse(parlens[1], CultureInfo.InvariantCulture);
+        t.speed = float.Parse(strs[0], CultureInfo.InvariantCulture);
+        t.Interval = float.Parse(strs[1], CultureInfo.InvariantCulture);
         return t;
     }
 

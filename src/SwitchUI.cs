@@ -37,7 +37,7 @@ public class SwitchUI : MonoBehaviour {
     public void OnHandleClick(System.Action cb)
     {
         isOpen = !isOpen;
-        ChangeVibrateState(isOpen, cb);
+        ChangeSwitchState(isOpen, cb);
     }
 
     /// <summary>
@@ -58,7 +58,7 @@ public class SwitchUI : MonoBehaviour {
         }
     }
 
-    private void ChangeVibrateState(bool flag,System.Action cb)
+    private void ChangeSwitchState(bool flag,System.Action cb)
     {
         if (flag)
         {
