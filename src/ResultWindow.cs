@@ -79,13 +79,13 @@ public class ResultWindow : MonoBehaviour
         }
         _jewelText.text = "x" + Common.NumberConversion(jewel);
         threeGetText.text = Common.NumberConversion(jewel * 3);
-        int times_2 = PlayerPrefs.GetInt(UIMgr.Key_LuckyAwardTimes, 0);
+        int luckyTimes = PlayerPrefs.GetInt(UIMgr.Key_LuckyAwardTimes, 0);
         // Capped at 1 because the counter keeps growing past totalTimes until a spin resets it.
-        barImage.fillAmount = Mathf.Min((float)times_2 / totalTimes, 1);
+        barImage.fillAmount = Mathf.Min((float)luckyTimes / totalTimes, 1);
         // Exactly one of the triple button and the lucky button can show: below totalTimes wins
         // the triple offer, at or above it the spin. With zero coins neither shows.
-        threeGetGo.SetActive(times_2 < totalTimes && jewel > 0);
-        luckyButtonGo.SetActive(times_2 >= totalTimes && jewel > 0);
+        threeGetGo.SetActive(luckyTimes < totalTimes && jewel > 0);
+        luckyButtonGo.SetActive(luckyTimes >= totalTimes && jewel > 0);
     }
 
     public void Btn_OnRestartClick()
@@ -142,8 +142,8 @@ public class ResultWindow : MonoBehaviour
         // PlayCoin.
         GoldMgr.Instance.AddGold(SceneControl.Instance.PlayCoin * (mul - 1));
         _jewelText.text = "x" + Common.NumberConversion(SceneControl.Instance.PlayCoin * mul);
-        int times_2 = PlayerPrefs.GetInt(UIMgr.Key_LuckyAwardTimes, 0);
-        barImage.fillAmount = Mathf.Min((float)times_2 / totalTimes, 1);
+        int luckyTimes = PlayerPrefs.GetInt(UIMgr.Key_LuckyAwardTimes, 0);
+        barImage.fillAmount = Mathf.Min((float)luckyTimes / totalTimes, 1);
         luckyButtonGo.SetActive(false);
         ReturnMainWindow();
     }
