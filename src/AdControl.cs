@@ -55,16 +55,16 @@ public class AdControl : MonoBehaviour {
         bool isSuccess = (issuccess == "1") ? true : false;
         Debug.LogError("AndroidCallBcak cbID " + cbID + "isSuccess  " + isSuccess);
         switch (key) {
-            case 1:
+            case (int)EventCode.DateGoldEarning:
                 eventDic.Execute(EventCode.DateGoldEarning, isSuccess);
                 break;
-            case 2:
+            case (int)EventCode.Revive:
                 eventDic.Execute(EventCode.Revive, isSuccess);
                 break;
-            case 3:
+            case (int)EventCode.ResultThirdAward:
                 eventDic.Execute(EventCode.ResultThirdAward, isSuccess);
                 break;
-            case 4:
+            case (int)EventCode.ResultLuckyTurnTable:
                 eventDic.Execute(EventCode.ResultLuckyTurnTable, isSuccess);
                 break;
         }

@@ -96,7 +96,7 @@ public class ReviveWindow : MonoBehaviour {
         {
             // When HideAD reports true, the revive reward is granted at once through the same
             // callback path as a finished ad.
-            AdControl.Instance.AndroidCallBack("2," + 1);
+            AdControl.Instance.AndroidCallBack((int)EventCode.Revive + ",1");
         }
     }
     /// <summary>
