@@ -227,7 +227,7 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void Mend_ReturnButtonGoesBackToTheMainWindow()
+    public void Revive_SkipThenReturnGoesBackToTheMainWindow()
     {
         StartLevel();
         All<Virus>().First().transform.position = Player.Instance.transform.position;
@@ -241,7 +241,7 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void Mend_TwoCoinPickupsEndWithTheBuff()
+    public void Buffs_TwoCoinPickupsEndWithTheBuff()
     {
         StartLevel();
         Grab();
@@ -261,7 +261,7 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void Mend_AnEvenBulletGroupIsCentredOnThePlane()
+    public void BulletGroup_AnEvenGroupIsCentredOnThePlane()
     {
         PlayerPrefs.SetString("Key_CurMixGroupBulletLevel", "21,0,0");
         StartLevel();
